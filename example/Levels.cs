@@ -66,7 +66,7 @@ public static partial class Scenes
         return go;
     }
 
-    static GameObject Character(GameObject pan)
+    static GameObject Character(GameObject pan, GameObject moneyBag)
     {
         var c = Fill(Add<CharacterScript>("Character"));
         GameObject ch = c.gameObject;
@@ -80,6 +80,7 @@ public static partial class Scenes
         c.moneyBagOrigin = Make("MoneyBagOrigin", ch, 0.281f, -2).transform;
         c.panOrigin = Make("PanOrigin", ch, 0, -0.7f).transform;
         c.pan = pan;
+        c.moneyBag = moneyBag;
         c.banditHat = Prop("banditHat");
         c.trixHat = Prop("trixHat");
         c.trixMagic = Inactive(Sprite("TrixMagic", "trixMagic", ch));
@@ -270,11 +271,11 @@ public static partial class Scenes
         door.childDoor.AddComponent<Animator>();
         door.childDoor.AddComponent<SkinnedMeshRenderer>();
         Add<BoxCollider2D>("CounterTop", door.gameObject, 0.281f, -5).size = new Vector2(3, 1);
-        door.character = Character(pan);
+        sc.moneyBag = MoneyBag();
+        door.character = Character(pan, sc.moneyBag);
         door.openDoorSound = DoorSound("openDoorSound");
         door.closeDoorSound = DoorSound("closeDoorSound");
         sc.doorPrefab = Engine.Prefab(door.gameObject);
-        sc.moneyBag = MoneyBag();
         GameObject sassa = Scrolling(Make("Sassa"));
         Sprite("Shine", "sassaObject", sassa).gameObject.AddComponent<Animator>();
         sc.sassaObject = Engine.Prefab(sassa);

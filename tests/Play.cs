@@ -27,6 +27,38 @@ public abstract class Play : IDisposable
         return Game.Start(prefs, seed);
     }
 
+    /// <summary>
+    /// The level's intro sets its difficulty; then the level loads and scrolls in by itself.
+    /// </summary>
+    protected static List<string> Level(int level)
+    {
+        Game.Load("Level" + level + "Intro");
+        var lines = Game.Load("Level" + level);
+        lines.AddRange(Run("wait 2.5"));
+        return lines;
+    }
+
+    /// <summary>
+    /// The door standing at x, 0 for the middle one.
+    /// </summary>
+    protected static DoorParentScript Door(float x) => GameObject.FindGameObjectsWithTag("Scrolling").Select(g => g.GetComponent<DoorParentScript>()).First(d => d != null && Math.Abs(d.transform.position.x - x) < 0.1f);
+
+    /// <summary>
+    /// Doors from now on send an outlaw with this chance; character numbers listed are taken.
+    /// </summary>
+    protected static void Customers(float enemyChance, params int[] taken)
+    {
+        Find<ScrollController>("ScrollController").doorPrefab.GetComponent<DoorParentScript>().percentChanceOfEnemy = enemyChance;
+        foreach (GameObject g in GameObject.FindGameObjectsWithTag("Scrolling"))
+        {
+            if (g.GetComponent<DoorParentScript>() is DoorParentScript d)
+            {
+                d.percentChanceOfEnemy = enemyChance;
+            }
+        }
+        ScrollController.usedNumbers.AddRange(taken);
+    }
+
     protected static List<string> Run(params string[] commands) => commands.SelectMany(Game.Run).ToList();
 
     protected static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();

@@ -1,0 +1,217 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests : Play
+{
+    const string Active = "rgba(255,255,255,255)";
+    const string Inactive = "rgba(150,150,150,255)";
+
+    [Fact]
+    public void IntroSetsTheDifficultyShowsTheHintAndIsSkippedWithAllThreeKeys()
+    {
+        Start();
+        LivesController.lives = 3;
+        var lines = Game.Load("Level2Intro");
+        Assert.Equal(2, DifficultyAdjustments.level);
+        Assert.Contains("sprite FixStars/Star2: star " + Active + " at (-6, 4)", lines);
+        Assert.DoesNotContain(lines, l => l.StartsWith("sprite FixStars/Star3:"));
+
+        lines = Run("A", "wait 0.2");
+        Assert.Contains("text Instruction: \"A, S and D throw pies; press all three together to skip\" " + Active, lines);
+        Assert.Contains("text Instruction: hidden", Run("wait 1"));
+
+        lines = Run("A S D", "wait 1.3");
+        Assert.DoesNotContain("scene Level2", lines);
+        Assert.Contains("scene Level2", Run("wait 0.2"));
+    }
+
+    [Fact]
+    public void TheRowScrollsByItselfThenOneDoorAKeyAndWrapsAroundTwelve()
+    {
+        Start();
+        Game.Load("Level1Intro");
+        DifficultyAdjustments.tickSpeed = 0.01f;
+        var lines = Game.Load("Level1");
+        lines.AddRange(Run("wait 2.5"));
+        Assert.Contains("text Counters/Counter5: \"5\" " + Active, lines);
+        Assert.Equal(4, Door(0).doorNumber);
+
+        lines = Run("RightArrow", "wait 1");
+        Assert.Equal(5, Door(0).doorNumber);
+        Assert.Contains("text Counters/Counter7: \"7\" " + Active, lines);
+        Assert.Contains("text Counters/Counter4: \"4\" " + Inactive, lines);
+
+        for (int i = 0; i < 6; i++)
+        {
+            Run("LeftArrow", "wait 1");
+        }
+        Assert.Equal(11, Door(0).doorNumber);
+        Assert.Equal(10, Door(-4.36f).doorNumber);
+        Assert.Equal(0, Door(4.36f).doorNumber);
+        Run("RightArrow", "wait 1", "RightArrow", "wait 1");
+        Assert.Equal(1, Door(0).doorNumber);
+
+        Customers(0);
+        Door(0).StartEvent();
+        Run("LeftArrow", "wait 1");
+        Assert.Equal(1, Door(0).doorNumber);
+    }
+
+    [Fact]
+    public void AFriendsBagLandsAndPaysItsCounter()
+    {
+        Start();
+        Level(1);
+        Customers(0);
+        DifficultyAdjustments.friendsMaxNumber = 2;
+        var lines = Run("wait 0.5");
+        for (int i = 0; i < 60 && !lines.Contains("sound kaching"); i++)
+        {
+            lines.AddRange(Run("wait 0.5"));
+        }
+        CounterScript paid = Find<ScrollController>("ScrollController").counters.Single(c => c.paid);
+        Assert.Contains("anim Counters/Counter" + paid.number + "/Kaching: trigger paid", lines);
+        Assert.Contains("text ScoreController/Score: \"100\" " + Active, lines);
+        Assert.Contains("text ScoreController/ScoreSum: \"+100\" " + Active, lines);
+        Assert.Contains(lines, l => l.StartsWith("sprite MoneyBag(Clone): landed"));
+        Assert.Equal(1, ScoreController.moneyBagsCount);
+        Assert.True(ScrollController.counterPaid[paid.number - 1]);
+
+        lines = Run("wait 2");
+        Assert.Contains("anim Character(Clone): leaving = true", lines);
+        Assert.Contains("anim Door(Clone)/DoorModel: open = false", lines);
+    }
+
+    [Fact]
+    public void DerpysMuffinPays150()
+    {
+        Start();
+        Level(1);
+        Customers(0, 1, 2, 3, 4, 5, 6, 7);
+        Door(0).StartEvent();
+        var lines = Run("wait 3");
+        Assert.Contains("text ScoreController/Score: \"150\" " + Active, lines);
+        Assert.Contains("image Counters/Counter5/Icon2: muffinSprite " + Active, lines);
+        Assert.True(Find<ScrollController>("ScrollController").counters[4].muffin);
+    }
+
+    [Fact]
+    public void APieHitsAnOutlawAndAnEmptyDoorwayDropsAPan()
+    {
+        Start();
+        Level(1);
+        Customers(1);
+        DifficultyAdjustments.enemiesMaxNumber = 12;
+        DifficultyAdjustments.banditReadyChance = 0;
+        Door(0).StartEvent();
+        var lines = Run("wait 0.8", "S", "wait 0.3");
+        Assert.Contains("anim Character(Clone): trigger enemyHit", lines);
+        Assert.Contains("text ScoreController/Score: \"100\" " + Active, lines);
+        Assert.Contains(lines, l => l.StartsWith("sprite banditHat(Clone)"));
+        Assert.Contains(lines, l => l.StartsWith("text ScoreController/ClosestVictory: \"Closest Victory: 0."));
+        Assert.Equal(1, ScoreController.outlawsCount);
+
+        lines = Run("A", "wait 0.2");
+        Assert.Contains(lines, l => l.StartsWith("mesh Pan(Clone)"));
+        Assert.Equal(100, Find<ScoreController>("ScoreController").score);
+    }
+
+    [Fact]
+    public void AnOutlawNotShotThrowsAndTheSplatEndsTheRound()
+    {
+        Start();
+        Level(1);
+        Customers(1);
+        DifficultyAdjustments.enemiesMaxNumber = 12;
+        DifficultyAdjustments.banditReadyChance = 0;
+        Door(0).StartEvent();
+        var lines = Run("wait 1.5");
+        Assert.Contains("anim Character(Clone): trigger aim", lines);
+        Assert.Contains("anim Character(Clone): trigger throw", lines);
+        lines.AddRange(Run("wait 2"));
+        Assert.True(Find<CameraScript>("Main Camera").sfs.activated);
+        Assert.Contains("sound SplatterSound", lines);
+        Assert.Contains("stop dixiePlayer", lines);
+        Assert.Contains("sound smashSound", lines);
+        Assert.False(Find<ShootController>("ShootController").canShoot);
+    }
+
+    [Fact]
+    public void HittingAFriendEndsTheRoundWithTheRecordScratch()
+    {
+        Start();
+        Level(1);
+        Customers(0);
+        DifficultyAdjustments.friendsMaxNumber = 2;
+        Door(0).StartEvent();
+        var lines = Run("wait 0.2", "S", "wait 1.5");
+        Assert.Contains("anim Character(Clone): hit = true", lines);
+        Assert.Contains("sound RecordScratch", lines);
+        Assert.Contains("sound GameOverDixie", lines);
+        Assert.DoesNotContain("sound SplatterSound", lines);
+    }
+
+    [Fact]
+    public void PinkieIsFedEightPiesThenPays()
+    {
+        Start();
+        Level(1);
+        Customers(0, 1, 2, 3, 4, 5, 6, 8);
+        Door(0).StartEvent();
+        var lines = Run("wait 0.1");
+        for (int i = 0; i < 8; i++)
+        {
+            lines.AddRange(Run("S", "wait 0.05"));
+        }
+        lines.AddRange(Run("wait 3"));
+        Assert.Contains("anim Character(Clone): trigger pinkieHit", lines);
+        Assert.Contains("anim Character(Clone): trigger pinkiePay", lines);
+        Assert.Contains("text ScoreController/Score: \"340\" " + Active, lines);
+        Assert.True(ScrollController.counterPaid[4]);
+    }
+
+    [Fact]
+    public void PinkieNotFedLeaves()
+    {
+        Start();
+        Level(1);
+        Customers(0, 1, 2, 3, 4, 5, 6, 8);
+        Door(0).StartEvent();
+        var lines = Run("wait 2.5");
+        Assert.Contains("anim Character(Clone): trigger pinkieConfus", lines);
+        Assert.Contains("anim Door(Clone)/DoorModel: open = false", lines);
+        Assert.False(ScrollController.counterPaid[4]);
+    }
+
+    [Fact]
+    public void AChangelingShowsItsTrueFormAndAims()
+    {
+        Start();
+        Level(1);
+        Customers(1, 11, 12, 13, 15);
+        Door(0).StartEvent();
+        var lines = Run("wait 1.2");
+        Assert.Contains("anim Character(Clone): layer 11 weight 1", lines);
+        Assert.Contains("sound changelingTransformSound", lines);
+        Assert.Contains("anim Character(Clone)/ChangelingTransformer: trigger transform", lines);
+        Assert.Contains("anim Character(Clone): trigger aim", lines);
+    }
+
+    [Fact]
+    public void TrixiesBarrierTakesThreeHitsBeforeSheCanBeHit()
+    {
+        Start();
+        Level(1);
+        Customers(1, 11, 12, 13, 14);
+        Door(0).StartEvent();
+        var lines = Run("wait 0.4", "S", "wait 0.2", "S", "wait 0.2", "S", "wait 0.2");
+        Assert.Contains("anim Character(Clone)/Barrier: trigger hit", lines);
+        Assert.Contains("anim Character(Clone)/Barrier: trigger destroyed", lines);
+        Assert.Contains("sound trixieGlassShatter", lines);
+        Assert.Equal(30, Find<ScoreController>("ScoreController").score);
+        lines = Run("S", "wait 0.3");
+        Assert.Contains("anim Character(Clone): trigger enemyHit", lines);
+        Assert.Equal(180, Find<ScoreController>("ScoreController").score);
+    }
+}
