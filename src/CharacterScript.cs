@@ -372,8 +372,8 @@ public class CharacterScript : MonoBehaviour {
         if (!dieOnce && !gameOver)
         {
             Instantiate(trixieZap, transform.position, Quaternion.identity);
-            // Same end as a pie throw: 3.25 and type 1.
-            sc.ItsOver(3.25f,1);
+            // Ends the round with the zap: type 2.
+            sc.ItsOver(3.25f,2);
             Instantiate(zapParent, new Vector3(transform.position.x, transform.position.y - 0.7f, -3f), Quaternion.identity);
         }
     }

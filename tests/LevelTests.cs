@@ -214,4 +214,20 @@ public class LevelTests : Play
         Assert.Contains("anim Character(Clone): trigger enemyHit", lines);
         Assert.Equal(180, Find<ScoreController>("ScoreController").score);
     }
+
+    [Fact]
+    public void TrixieNotStoppedZapsAndTheRoundEndsWithTheZap()
+    {
+        Start();
+        Level(1);
+        Customers(1, 11, 12, 13, 14);
+        Door(0).StartEvent();
+        var lines = Run("wait 5");
+        Assert.Contains("sound trixieZap", lines);
+        Assert.Contains("sound zapSound", lines);
+        Assert.True(Find<CameraScript>("Main Camera").zfs.activated);
+        Assert.Contains("anim Main Camera/ZapSheriff: trigger zap", lines);
+        Assert.Contains("stop dixiePlayer", lines);
+        Assert.DoesNotContain("sound SplatterSound", lines);
+    }
 }
