@@ -40,8 +40,7 @@ public class FPSCounter : MonoBehaviour
 
     void OnGUI()
     {
-        // Shows ScoreController.time, not the computed fps value.
-        GUI.Label(new Rect(5, 5, 100, 25), ScoreController.time.ToString("F2") + "FPS", textStyle);
+        GUI.Label(new Rect(5, 5, 100, 25), fps.ToString("F2") + "FPS", textStyle);
     }
 
 }

@@ -230,4 +230,29 @@ public class LevelTests : Play
         Assert.Contains("stop dixiePlayer", lines);
         Assert.DoesNotContain("sound SplatterSound", lines);
     }
+
+    [Fact]
+    public void EscapePausesReturnToMenuRestoresTimeReturnSpeedsUpAndTheLabelShowsTheFrameRate()
+    {
+        Start();
+        Level(1);
+        Run("wait 0.6");
+        Assert.Equal(new[] { "60.00FPS" }, Engine.labels);
+        Assert.Contains("anim PauseMenu: trigger pause", Run("Escape"));
+
+        Run("hold Return");
+        Assert.Equal(5, Time.timeScale);
+        float before = ScoreController.time;
+        Run("wait 1");
+        Assert.InRange(ScoreController.time - before, 4.9f, 5.1f);
+        Run("release Return");
+        Assert.Equal(1, Time.timeScale);
+
+        Time.timeScale = 0;
+        Find<ReturnToMenu>("PauseMenu").returnNow = true;
+        var lines = Run("wait 0.1");
+        Assert.Contains("scene TitleScene", lines);
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(MainMenuScript.startWithScores);
+    }
 }
