@@ -40,16 +40,18 @@ public static class Game
             SceneManager.sceneLoaded += (scene, mode) => Build(scene.name);
         }
         shown.Clear();
-        return Load("TitleScene");
+        SceneManager.LoadScene("TitleScene");
+        return Frames(2);
     }
 
     /// <summary>
-    /// Loads a scene as the game would, at the end of a frame, and runs its first frame.
+    /// Loads a scene as the game would, at the end of a frame: its objects are built and not yet
+    /// started.
     /// </summary>
     public static List<string> Load(string scene)
     {
         SceneManager.LoadScene(scene);
-        return Frames(2);
+        return Frames(1);
     }
 
     static void Build(string scene)

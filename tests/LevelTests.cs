@@ -13,9 +13,10 @@ public class LevelTests : Play
         Start();
         LivesController.lives = 3;
         var lines = Game.Load("Level2Intro");
+        lines.AddRange(Run("wait 0.1"));
         Assert.Equal(2, DifficultyAdjustments.level);
         Assert.Contains("sprite FixStars/Star2: star " + Active + " at (-6, 4)", lines);
-        Assert.DoesNotContain(lines, l => l.StartsWith("sprite FixStars/Star3:"));
+        Assert.Contains("sprite FixStars/Star3: hidden", lines);
 
         lines = Run("A", "wait 0.2");
         Assert.Contains("text Instruction: \"A, S and D throw pies; press all three together to skip\" " + Active, lines);
@@ -30,10 +31,7 @@ public class LevelTests : Play
     public void TheRowScrollsByItselfThenOneDoorAKeyAndWrapsAroundTwelve()
     {
         Start();
-        Game.Load("Level1Intro");
-        DifficultyAdjustments.tickSpeed = 0.01f;
-        var lines = Game.Load("Level1");
-        lines.AddRange(Run("wait 2.5"));
+        var lines = Level(1, () => DifficultyAdjustments.tickSpeed = 0.01f);
         Assert.Contains("text Counters/Counter5: \"5\" " + Active, lines);
         Assert.Equal(4, Door(0).doorNumber);
 
@@ -78,7 +76,7 @@ public class LevelTests : Play
         Assert.Equal(1, ScoreController.moneyBagsCount);
         Assert.True(ScrollController.counterPaid[paid.number - 1]);
 
-        lines = Run("wait 2");
+        lines.AddRange(Run("wait 2"));
         Assert.Contains("anim Character(Clone): leaving = true", lines);
         Assert.Contains("anim Door(Clone)/DoorModel: open = false", lines);
     }
@@ -254,5 +252,136 @@ public class LevelTests : Play
         Assert.Contains("scene TitleScene", lines);
         Assert.Equal(1, Time.timeScale);
         Assert.True(MainMenuScript.startWithScores);
+    }
+
+    /// <summary>
+    /// Level 1 with every counter paid but the one given, no reopening doors, and pests that
+    /// start one second after a door opens.
+    /// </summary>
+    static void LevelWithUnpaid(int unpaid)
+    {
+        Level(1, () =>
+        {
+            DifficultyAdjustments.doorReopenChance = 0;
+            DifficultyAdjustments.paraspriteTimer = 1;
+            DifficultyAdjustments.friendsMaxNumber = 2;
+            DifficultyAdjustments.tickSpeed = 0.01f;
+            Find<PrePaidCounterScript>("PrePaidCounters").prePaidCounter = Enumerable.Range(0, 12).Select(i => i != unpaid).ToArray();
+        });
+        Customers(0);
+    }
+
+    [Fact]
+    public void PestsStartOutOfViewTheirDoorComesInOpenAndAPieDrivesThemOff()
+    {
+        Start();
+        LevelWithUnpaid(7);
+        Door(0).StartEvent();
+        var lines = Run("wait 1.2", "wait 0.2", "wait 0.2");
+        Assert.Contains("anim Owl: awake = true", lines);
+        Assert.True(Find<ScrollController>("ScrollController").counters[7].parasprite);
+        Assert.Contains("image Counters/Counter8/ParaspriteIcon: paraImage " + Active, lines);
+
+        lines = Run("wait 2.5", "RightArrow", "wait 1", "RightArrow", "wait 1");
+        Assert.Equal(7, Door(4.36f).doorNumber);
+        Assert.Contains(lines, l => l.StartsWith("sprite Parasprites(Clone)/Parasprite1"));
+        lines = Run("D", "wait 1.5");
+        Assert.Contains("text ScoreController/Score: \"350\" " + Active, lines);
+        Assert.Contains("anim Owl: awake = false", lines);
+        Assert.Contains("anim Door(Clone)/DoorModel: open = false", lines);
+        Assert.Contains("sprite Parasprites(Clone)/Parasprite1: hidden", lines);
+        Assert.False(Find<ScrollController>("ScrollController").counters[7].parasprite);
+    }
+
+    [Fact]
+    public void PestsNotDrivenOffInTimeEndTheRound()
+    {
+        Start();
+        LevelWithUnpaid(7);
+        Door(0).StartEvent();
+        var lines = Run("wait 11");
+        Assert.Contains("sound purrSound", lines);
+        Assert.Contains("anim Main Camera/ParaspritesRising: trigger rise", lines);
+        Assert.Contains("sound flapSound", lines);
+        Assert.Contains("sound GameOverDixie", lines);
+        Assert.True(ScrollController.itsOver);
+    }
+
+    [Fact]
+    public void PayingTheTwelfthCounterWinsTheLevelAndLoadsItsResults()
+    {
+        Start();
+        LevelWithUnpaid(4);
+        Door(0).StartEvent();
+        var lines = Run("wait 2.9");
+        Assert.Contains("anim Door(Clone)/DoorModel: open = false", lines);
+        Assert.True(Find<AudioScript>("DixiePlayer").quieten);
+        lines = Run("wait 1");
+        Assert.Contains("sound WinMusic", lines);
+        Assert.Contains("sound partySound", lines);
+        Assert.Contains("anim Door(Clone)/DoorModel: open = true", lines);
+        Assert.Contains("sprite Win: winObject " + Active + " at (0, 0)", lines);
+        lines = Run("wait 7.5");
+        Assert.Contains("anim StarTransition: trigger transition", lines);
+        Assert.Contains("scene Level1Results", lines);
+        // The 100 kept, and the results' bonus of one bag at x4 added at once.
+        Assert.Equal(500, ScoreController.currentScore);
+    }
+
+    [Fact]
+    public void ALostRoundDropsAStarAndRestartsWithTheScoreKeptAndTheLastLifeEndsTheGame()
+    {
+        Start();
+        Level(1);
+        Customers(0);
+        DifficultyAdjustments.friendsMaxNumber = 2;
+        DifficultyAdjustments.doorReopenChance = 0;
+        Door(0).StartEvent();
+        Run("wait 4");
+        Door(0).StartEvent();
+        var lines = Run("wait 0.2", "S", "wait 3");
+        Assert.Contains("anim Curtain: trigger fall", lines);
+        Assert.Equal(3, LivesController.lives);
+        lines = Run("wait 1");
+        Assert.Contains(lines, l => l.StartsWith("sprite LivesController/StarParticle1:"));
+        Assert.True(GameObject.Find("Star3").GetComponent<Rigidbody2D>() != null);
+        lines = Run("wait 2");
+        Assert.Contains("scene Level1", lines);
+        Assert.Contains("text ScoreController/Score: \"100\" " + Active, lines);
+        Assert.DoesNotContain(lines, l => l.StartsWith("sprite LivesController/Star3:"));
+
+        LivesController.lives = 1;
+        Run("wait 2.5");
+        Customers(0);
+        Door(0).StartEvent();
+        lines = Run("wait 0.2", "S", "wait 5");
+        Assert.Contains("scene GameOver", lines);
+    }
+
+    [Fact]
+    public void TheScoreShowsEachGainForASecondAndTakesNoPointsAfter240Seconds()
+    {
+        Start();
+        Level(1);
+        var score = Find<ScoreController>("ScoreController");
+        score.UpdateTimeToDie(0.45f);
+        Assert.Equal(5, score.closestTime, 3);
+        score.UpdateTimeToDie(0.123f);
+        Assert.Equal("Closest Victory: 0.123 seconds", score.timeToDieText.text);
+        score.UpdateTimeToDie(0.2f);
+        Assert.Equal(0.123f, score.closestTime, 3);
+
+        Customers(0);
+        DifficultyAdjustments.friendsMaxNumber = 2;
+        Door(0).StartEvent();
+        var lines = Run("wait 2.9");
+        Assert.Contains("text ScoreController/ScoreSum: \"+100\" " + Active, lines);
+        Assert.Contains("text ScoreController/ScoreSum: hidden", Run("wait 1"));
+
+        ScoreController.time = 241;
+        Door(-4.36f).StartEvent();
+        lines = Run("wait 3");
+        Assert.Contains("text ScoreController/ScoreSum: \"+0\" " + Active, lines);
+        Assert.Equal(100, score.score);
     }
 }

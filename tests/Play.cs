@@ -28,12 +28,15 @@ public abstract class Play : IDisposable
     }
 
     /// <summary>
-    /// The level's intro sets its difficulty; then the level loads and scrolls in by itself.
+    /// The level's intro sets its difficulty; then the level loads, takes the test's steering
+    /// before its first frame, and scrolls in by itself.
     /// </summary>
-    protected static List<string> Level(int level)
+    protected static List<string> Level(int level, Action steer = null)
     {
         Game.Load("Level" + level + "Intro");
+        Run("wait 0.1");
         var lines = Game.Load("Level" + level);
+        steer?.Invoke();
         lines.AddRange(Run("wait 2.5"));
         return lines;
     }
