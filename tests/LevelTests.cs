@@ -136,6 +136,37 @@ public class LevelTests : Play
     }
 
     [Fact]
+    public void AReadyBanditDodgesAPieThrownBeforeItAims()
+    {
+        Start(seed: 1);
+        Level(1);
+        Customers(1);
+        DifficultyAdjustments.enemiesMaxNumber = 12;
+        DifficultyAdjustments.banditReadyChance = 1;
+        Door(0).StartEvent();
+        var lines = Run("wait 0.2", "S", "wait 0.3");
+        Assert.Contains("anim Character(Clone): trigger dodge", lines);
+        Assert.Contains("anim Pie(Clone): miss = true", lines);
+        Assert.Equal(0, Find<ScoreController>("ScoreController").score);
+        Assert.Contains("anim Character(Clone): trigger aim", Run("wait 0.3"));
+    }
+
+    [Fact]
+    public void InvertedControlsSkipScrollAndShootWithTheOtherKeys()
+    {
+        Start();
+        OptionsMenuScript.invertControls = true;
+        Game.Load("Level1Intro");
+        Assert.Contains("scene Level1", Run("wait 0.1", "LeftArrow DownArrow RightArrow", "wait 1.5"));
+        Run("wait 2.5", "D", "wait 1");
+        Assert.Equal(5, Door(0).doorNumber);
+        Run("RightArrow", "wait 1");
+        Assert.Equal(5, Door(0).doorNumber);
+        Assert.Contains("sprite Pie(Clone)/PieSprite: pie " + Active + " at (0, 0)", Run("DownArrow"));
+        Assert.DoesNotContain(Run("S"), l => l.StartsWith("sprite Pie(Clone)"));
+    }
+
+    [Fact]
     public void HittingAFriendEndsTheRoundWithTheRecordScratch()
     {
         Start();

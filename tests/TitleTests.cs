@@ -173,4 +173,38 @@ public class TitleTests : Play
         Assert.Contains("anim Main Camera: trigger returnHighscores", lines);
         Assert.Contains("image MainMenu/InstructionsButton: button " + Active, lines);
     }
+
+    [Fact]
+    public void AHiscoreShiftsTheLowerOnesDownDropsTheSixthAndATieGoesBelow()
+    {
+        Start();
+        var hs = Find<HiscoresScript>("Hiscores");
+        hs.UpdateHighScores("tie", 127000, true);
+        Assert.Equal(new[] { "1. twentypercentbetter", "2. ciderprovider", "3. PINK!!!", "4. tie", "5. glitterandgrace", "6. StarswirlsBeard" }, hs.names.Select(t => t.text));
+        Assert.Equal("127000", hs.scores[3].text);
+        Assert.Equal(68000, hs.lowestHiScore);
+        Assert.Equal("tie", PlayerPrefs.GetString("name4"));
+        Assert.Equal(68000, PlayerPrefs.GetInt("score6"));
+
+        hs.UpdateHighScores("top", 300000, false);
+        Assert.Equal("1. top", hs.names[0].text);
+        Assert.Equal("2. twentypercentbetter", hs.names[1].text);
+        Assert.Equal("twentypercentbetter", PlayerPrefs.GetString("name1"));
+
+        hs.UpdateHighScores("low", 100, true);
+        Assert.DoesNotContain(hs.names, t => t.text.EndsWith("low"));
+    }
+
+    [Fact]
+    public void OnlyARunOfThreeAsCounts()
+    {
+        Assert.True(FinalScoreScript.HasConsecutiveChars("baaa", 3));
+        Assert.True(FinalScoreScript.HasConsecutiveChars("aaaa", 3));
+        Assert.False(FinalScoreScript.HasConsecutiveChars("aab", 3));
+        Assert.False(FinalScoreScript.HasConsecutiveChars("abaa", 3));
+        Assert.False(FinalScoreScript.HasConsecutiveChars("bbb", 3));
+        Assert.False(FinalScoreScript.HasConsecutiveChars("AAA", 3));
+        Assert.False(FinalScoreScript.HasConsecutiveChars("a", 3));
+        Assert.False(FinalScoreScript.HasConsecutiveChars("", 3));
+    }
 }
