@@ -18,6 +18,7 @@ public static class Game
     static Dictionary<object, (string head, string value)> shown = new Dictionary<object, (string, string)>();
     static List<string> loaded = new List<string>();
     static bool listening;
+    static bool justLoaded;
 
     public static bool Quit => Engine.quit;
 
@@ -51,12 +52,13 @@ public static class Game
     public static List<string> Load(string scene)
     {
         SceneManager.LoadScene(scene);
-        return Frames(1);
+        return Frames(1, false);
     }
 
     static void Build(string scene)
     {
         loaded.Add(scene);
+        justLoaded = true;
         int level = scene.Length > 5 && char.IsDigit(scene[5]) ? scene[5] - '0' : 0;
         if (scene == "TitleScene")
         {
@@ -132,9 +134,18 @@ public static class Game
 
     static List<string> Unknown(string command) => new List<string> { "unknown command: " + command + " (keys: " + string.Join(" ", Enum.GetNames(typeof(KeyCode))) + ")" };
 
-    static List<string> Frames(int count)
+    /// <summary>
+    /// Runs the frames; a scene that loaded at the end of the last one also gets its first frame,
+    /// so that what is printed is what its scripts show once started.
+    /// </summary>
+    static List<string> Frames(int count, bool settle = true)
     {
         for (int i = 0; i < count && !Engine.quit; i++)
+        {
+            justLoaded = false;
+            Engine.Frame(FrameTime);
+        }
+        if (settle && justLoaded && !Engine.quit)
         {
             Engine.Frame(FrameTime);
         }

@@ -32,5 +32,6 @@ public static class Program
         {
             Console.WriteLine(line);
         }
+        Console.WriteLine();
     }
 }
