@@ -7,6 +7,17 @@ public class LevelTests : Play
     const string Active = "rgba(255,255,255,255)";
     const string Inactive = "rgba(150,150,150,255)";
 
+    /// <summary>
+    /// Level 1 scrolled in, and a customer at the middle door: an outlaw with this chance, and
+    /// not one of the character numbers taken.
+    /// </summary>
+    static void CustomerInTheMiddle(float enemyChance, params int[] taken)
+    {
+        Level(1);
+        Customers(enemyChance, taken);
+        Door(0).StartEvent();
+    }
+
     [Fact]
     public void IntroSetsTheDifficultyShowsTheHintAndIsSkippedWithAllThreeKeys()
     {
@@ -85,9 +96,7 @@ public class LevelTests : Play
     public void DerpysMuffinPays150()
     {
         Start();
-        Level(1);
-        Customers(0, 1, 2, 3, 4, 5, 6, 7);
-        Door(0).StartEvent();
+        CustomerInTheMiddle(0, 1, 2, 3, 4, 5, 6, 7);
         var lines = Run("wait 3");
         Assert.Contains("text ScoreController/Score: \"150\" " + Active, lines);
         Assert.Contains("image Counters/Counter5/Icon2: muffinSprite " + Active, lines);
@@ -98,11 +107,9 @@ public class LevelTests : Play
     public void APieHitsAnOutlawAndAnEmptyDoorwayDropsAPan()
     {
         Start();
-        Level(1);
-        Customers(1);
+        CustomerInTheMiddle(1);
         DifficultyAdjustments.enemiesMaxNumber = 12;
         DifficultyAdjustments.banditReadyChance = 0;
-        Door(0).StartEvent();
         var lines = Run("wait 0.8", "S", "wait 0.3");
         Assert.Contains("anim Character(Clone): trigger enemyHit", lines);
         Assert.Contains("text ScoreController/Score: \"100\" " + Active, lines);
@@ -119,11 +126,9 @@ public class LevelTests : Play
     public void AnOutlawNotShotThrowsAndTheSplatEndsTheRound()
     {
         Start();
-        Level(1);
-        Customers(1);
+        CustomerInTheMiddle(1);
         DifficultyAdjustments.enemiesMaxNumber = 12;
         DifficultyAdjustments.banditReadyChance = 0;
-        Door(0).StartEvent();
         var lines = Run("wait 1.5");
         Assert.Contains("anim Character(Clone): trigger aim", lines);
         Assert.Contains("anim Character(Clone): trigger throw", lines);
@@ -139,11 +144,9 @@ public class LevelTests : Play
     public void AReadyBanditDodgesAPieThrownBeforeItAims()
     {
         Start(seed: 1);
-        Level(1);
-        Customers(1);
+        CustomerInTheMiddle(1);
         DifficultyAdjustments.enemiesMaxNumber = 12;
         DifficultyAdjustments.banditReadyChance = 1;
-        Door(0).StartEvent();
         var lines = Run("wait 0.2", "S", "wait 0.3");
         Assert.Contains("anim Character(Clone): trigger dodge", lines);
         Assert.Contains("anim Pie(Clone): miss = true", lines);
@@ -170,10 +173,8 @@ public class LevelTests : Play
     public void HittingAFriendEndsTheRoundWithTheRecordScratch()
     {
         Start();
-        Level(1);
-        Customers(0);
+        CustomerInTheMiddle(0);
         DifficultyAdjustments.friendsMaxNumber = 2;
-        Door(0).StartEvent();
         var lines = Run("wait 0.2", "S", "wait 1.5");
         Assert.Contains("anim Character(Clone): hit = true", lines);
         Assert.Contains("sound RecordScratch", lines);
@@ -185,9 +186,7 @@ public class LevelTests : Play
     public void PinkieIsFedEightPiesThenPays()
     {
         Start();
-        Level(1);
-        Customers(0, 1, 2, 3, 4, 5, 6, 8);
-        Door(0).StartEvent();
+        CustomerInTheMiddle(0, 1, 2, 3, 4, 5, 6, 8);
         var lines = Run("wait 0.1");
         for (int i = 0; i < 8; i++)
         {
@@ -204,9 +203,7 @@ public class LevelTests : Play
     public void PinkieNotFedLeaves()
     {
         Start();
-        Level(1);
-        Customers(0, 1, 2, 3, 4, 5, 6, 8);
-        Door(0).StartEvent();
+        CustomerInTheMiddle(0, 1, 2, 3, 4, 5, 6, 8);
         var lines = Run("wait 2.5");
         Assert.Contains("anim Character(Clone): trigger pinkieConfus", lines);
         Assert.Contains("anim Door(Clone)/DoorModel: open = false", lines);
@@ -217,9 +214,7 @@ public class LevelTests : Play
     public void AChangelingShowsItsTrueFormAndAims()
     {
         Start();
-        Level(1);
-        Customers(1, 11, 12, 13, 15);
-        Door(0).StartEvent();
+        CustomerInTheMiddle(1, 11, 12, 13, 15);
         var lines = Run("wait 1.2");
         Assert.Contains("anim Character(Clone): layer 11 weight 1", lines);
         Assert.Contains("sound changelingTransformSound", lines);
@@ -231,9 +226,7 @@ public class LevelTests : Play
     public void TrixiesBarrierTakesThreeHitsBeforeSheCanBeHit()
     {
         Start();
-        Level(1);
-        Customers(1, 11, 12, 13, 14);
-        Door(0).StartEvent();
+        CustomerInTheMiddle(1, 11, 12, 13, 14);
         var lines = Run("wait 0.4", "S", "wait 0.2", "S", "wait 0.2", "S", "wait 0.2");
         Assert.Contains("anim Character(Clone)/Barrier: trigger hit", lines);
         Assert.Contains("anim Character(Clone)/Barrier: trigger destroyed", lines);
@@ -248,9 +241,7 @@ public class LevelTests : Play
     public void TrixieNotStoppedZapsAndTheRoundEndsWithTheZap()
     {
         Start();
-        Level(1);
-        Customers(1, 11, 12, 13, 14);
-        Door(0).StartEvent();
+        CustomerInTheMiddle(1, 11, 12, 13, 14);
         var lines = Run("wait 5");
         Assert.Contains("sound trixieZap", lines);
         Assert.Contains("sound zapSound", lines);
@@ -363,11 +354,9 @@ public class LevelTests : Play
     public void ALostRoundDropsAStarAndRestartsWithTheScoreKeptAndTheLastLifeEndsTheGame()
     {
         Start();
-        Level(1);
-        Customers(0);
+        CustomerInTheMiddle(0);
         DifficultyAdjustments.friendsMaxNumber = 2;
         DifficultyAdjustments.doorReopenChance = 0;
-        Door(0).StartEvent();
         Run("wait 4");
         Door(0).StartEvent();
         var lines = Run("wait 0.2", "S", "wait 3");
