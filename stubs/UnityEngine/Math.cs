@@ -45,10 +45,6 @@ namespace UnityEngine
 
         public static Vector3 zero => new Vector3(0, 0, 0);
 
-        public static Vector3 up => new Vector3(0, 1, 0);
-
-        public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -58,8 +54,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 
         public static Vector3 operator *(float d, Vector3 a) => a * d;
-
-        public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Math.Clamp(t, 0f, 1f);
 

@@ -18,11 +18,10 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
         internal virtual Vector2 HalfSize => new Vector2(0, 0);
 
-        internal Vector2 Center => (Vector2)transform.position + offset;
+        internal Vector2 Center => transform.position;
 
         internal bool Overlaps(Collider2D other)
         {
@@ -52,19 +51,17 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float angularVelocity;
-        public float gravityScale = 1;
-        public float mass = 1;
         internal bool resting;
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
-            velocity = velocity + force * ((mode == ForceMode2D.Impulse ? 1 : Time.fixedDeltaTime) / mass);
+            velocity = velocity + force * (mode == ForceMode2D.Impulse ? 1 : Time.fixedDeltaTime);
             resting = false;
         }
 
         public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
         {
-            angularVelocity += torque * (mode == ForceMode2D.Impulse ? 1 : Time.fixedDeltaTime) / mass;
+            angularVelocity += torque * (mode == ForceMode2D.Impulse ? 1 : Time.fixedDeltaTime);
         }
     }
 
@@ -73,16 +70,15 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public bool useGravity = true;
-        public float mass = 1;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => velocity = velocity + force * ((mode == ForceMode.Impulse ? 1 : Time.fixedDeltaTime) / mass);
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => velocity = velocity + force * (mode == ForceMode.Impulse ? 1 : Time.fixedDeltaTime);
 
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => angularVelocity = angularVelocity + torque * ((mode == ForceMode.Impulse ? 1 : Time.fixedDeltaTime) / mass);
+        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => angularVelocity = angularVelocity + torque * (mode == ForceMode.Impulse ? 1 : Time.fixedDeltaTime);
     }
 
     public static class Physics2D
     {
-        public static float gravity = -9.81f;
+        const float gravity = -9.81f;
 
         static IEnumerable<Collider2D> Colliders => Engine.Running<Collider2D>();
 
@@ -139,7 +135,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                rb.velocity = rb.velocity + new Vector2(0, gravity * rb.gravityScale * dt);
+                rb.velocity = rb.velocity + new Vector2(0, gravity * dt);
                 Vector3 before = rb.transform.position;
                 rb.transform.position = before + (Vector3)(rb.velocity * dt);
                 rb.transform.Rotate(new Vector3(0, 0, rb.angularVelocity * dt * 57.3f));

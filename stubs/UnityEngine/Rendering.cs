@@ -182,10 +182,6 @@ namespace UnityEngine
 
         public bool GetBool(string name) => bools.TryGetValue(name, out bool b) && b;
 
-        public float GetFloat(string name) => floats.TryGetValue(name, out float f) ? f : 0;
-
-        public float GetLayerWeight(int layer) => layerWeights.TryGetValue(layer, out float w) ? w : 0;
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = State?.name };
 
         AnimatorState State => current ??= states?.Length > 0 ? states[0] : null;
