@@ -224,7 +224,7 @@ namespace UnityEngine
                 Remove(child.gameObject);
             }
             objects.Remove(go);
-            invokes.RemoveAll(p => p.target.gameObject == go);
+            invokes.RemoveAll(p => ReferenceEquals(p.target.gameObject, go));
         }
 
         internal static void Destroy(Object obj)
