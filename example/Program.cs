@@ -14,8 +14,7 @@ public static class Program
         {
             seed = int.Parse(args[i + 1]);
         }
-        string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Assembly-CSharp.prefs");
-        Directory.CreateDirectory(Path.GetDirectoryName(prefs));
+        string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Assembly-CSharp.prefs");
         Console.WriteLine("Commands: key names pressed together for one frame (Return, A S D, DownArrow, Alpha7),");
         Console.WriteLine("hold KEY, release KEY, type TEXT, wait SECONDS. The game runs at 60 frames a second.");
         Print(Game.Start(prefs, seed));
