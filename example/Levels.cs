@@ -205,7 +205,12 @@ public static partial class Scenes
         shoot.pie = Engine.Prefab(pie.gameObject);
 
         var owl = Add<Animator>("Owl", null, 6, 3);
-        owl.gameObject.AddComponent<OwlScript>();
+        var hoot = owl.gameObject.AddComponent<OwlScript>();
+        owl.states = new[]
+        {
+            new AnimatorState { name = "asleep", when = "awake", next = "awake" },
+            new AnimatorState { name = "awake", when = "!awake", next = "asleep", enter = () => hoot.play = true },
+        };
         AudioSource owlSound = owl.gameObject.AddComponent<AudioSource>();
         owlSound.clip = new AudioClip { name = "owl" };
 
@@ -305,7 +310,13 @@ public static partial class Scenes
 
         var pause = Add<PauseScript>("PauseMenu");
         pause.a = pause.gameObject.AddComponent<Animator>();
-        pause.gameObject.AddComponent<ReturnToMenu>();
+        var back = pause.gameObject.AddComponent<ReturnToMenu>();
+        pause.a.states = new[]
+        {
+            new AnimatorState { name = "playing", when = "pause", next = "paused" },
+            new AnimatorState { name = "paused", length = 1, next = "return", enter = () => shoot.paused = true },
+            new AnimatorState { name = "return", enter = () => back.returnNow = true },
+        };
         Make("FPSCounter").AddComponent<FPSCounter>();
         Make("SpeedUp").AddComponent<SpeedUpScript>();
         var clock = Add<ClockHandsScript>("Clock", null, 6, 1);

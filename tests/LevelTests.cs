@@ -258,7 +258,6 @@ public class LevelTests : Play
         Level(1);
         Run("wait 0.6");
         Assert.Equal(new[] { "60.00FPS" }, Engine.labels);
-        Assert.Contains("anim PauseMenu: trigger pause", Run("Escape"));
 
         Run("hold Return");
         Assert.Equal(5, Time.timeScale);
@@ -268,12 +267,12 @@ public class LevelTests : Play
         Run("release Return");
         Assert.Equal(1, Time.timeScale);
 
-        Time.timeScale = 0;
-        Find<ReturnToMenu>("PauseMenu").returnNow = true;
-        var lines = Run("wait 0.1");
+        Assert.Contains("anim PauseMenu: trigger pause", Run("Escape"));
+        Assert.DoesNotContain(Run("S"), l => l.StartsWith("sprite Pie(Clone)"));
+        var lines = Run("wait 1");
         Assert.Contains("scene TitleScene", lines);
         Assert.Equal(1, Time.timeScale);
-        Assert.True(MainMenuScript.startWithScores);
+        Assert.Contains("anim Main Camera: trigger startFinalScore", lines);
     }
 
     /// <summary>
@@ -301,6 +300,7 @@ public class LevelTests : Play
         Door(0).StartEvent();
         var lines = Run("wait 1.2", "wait 0.2", "wait 0.2");
         Assert.Contains("anim Owl: awake = true", lines);
+        Assert.Single(lines, "sound owl");
         Assert.True(Find<ScrollController>("ScrollController").counters[7].parasprite);
         Assert.Contains("image Counters/Counter8/ParaspriteIcon: paraImage " + Active, lines);
 

@@ -123,8 +123,9 @@ namespace UnityEngine
 
     /// <summary>
     /// A named state of an Animator's plain state machine. It moves on to next when the bool
-    /// parameter "when" holds, or once it has run its length (0: never), at the Animator's speed
-    /// times the float parameter speedParameter if it names one.
+    /// parameter "when" holds ("!name": is false), or once it has run its length (0: never), at the
+    /// Animator's speed times the float parameter speedParameter if it names one. On entering it
+    /// from another state, enter sets what its clip keys.
     /// </summary>
     public class AnimatorState
     {
@@ -133,6 +134,7 @@ namespace UnityEngine
         public string when;
         public string next;
         public string speedParameter;
+        public Action enter;
     }
 
     public struct AnimatorStateInfo
@@ -195,12 +197,13 @@ namespace UnityEngine
             }
             float mult = s.speedParameter != null && floats.ContainsKey(s.speedParameter) ? floats[s.speedParameter] : 1;
             stateTime += Time.deltaTime * speed * mult;
-            bool onBool = s.when != null && GetBool(s.when);
+            bool onBool = s.when != null && (s.when[0] == '!' ? !GetBool(s.when.Substring(1)) : GetBool(s.when));
             bool onTime = s.length > 0 && stateTime >= s.length;
             if ((onBool || onTime) && speed != 0)
             {
                 current = Array.Find(states, st => st.name == s.next);
                 stateTime = 0;
+                current?.enter?.Invoke();
             }
         }
     }
