@@ -52,11 +52,11 @@ public class ResultsScript : MonoBehaviour
         outlawsPoints = ScoreController.outlawsCount * 100;
         outlawsScore.text = outlawsPoints.ToString();
         float tempCV = ScoreController.currentClosestTime;
-        // Closest times of 0.4s or more, including the reset value 5, show as "...". Substring(0,
-        // 5) needs at least five characters, so 0.123 shows as "0.123s".
+        // Closest times of 0.4s or more, including the reset value 5, show as "...". Shorter times
+        // are padded with zeros to five characters, so 0.25 shows as "0.250s".
         if(tempCV < 0.4f)
         {
-            closestVictory.text = tempCV.ToString().Substring(0, 5) + "s";
+            closestVictory.text = tempCV.ToString().PadRight(5, '0').Substring(0, 5) + "s";
             
         }
         else

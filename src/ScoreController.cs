@@ -45,8 +45,8 @@ public class ScoreController : MonoBehaviour
         if (timeToDie < closestTime && timeToDie > 0)
         {
             closestTime = timeToDie;
-            // Substring(0, 5) needs at least five characters in the formatted time.
-            timeToDieText.text = "Closest Victory: " + closestTime.ToString().Substring(0, 5) + " seconds";
+            // Shorter times are padded with zeros to five characters.
+            timeToDieText.text = "Closest Victory: " + closestTime.ToString().PadRight(5, '0').Substring(0, 5) + " seconds";
 
         }
     }

@@ -386,6 +386,8 @@ public class LevelTests : Play
         var score = Find<ScoreController>("ScoreController");
         score.UpdateTimeToDie(0.45f);
         Assert.Equal(5, score.closestTime, 3);
+        score.UpdateTimeToDie(0.25f);
+        Assert.Equal("Closest Victory: 0.250 seconds", score.timeToDieText.text);
         score.UpdateTimeToDie(0.123f);
         Assert.Equal("Closest Victory: 0.123 seconds", score.timeToDieText.text);
         score.UpdateTimeToDie(0.2f);

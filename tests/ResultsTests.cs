@@ -58,6 +58,12 @@ public class ResultsTests : Play
             Assert.NotNull(GameObject.Find("Multiplier" + c.multiplier));
         }
         Assert.Equal("...", Find<ResultsScript>("Results").closestVictory.text);
+
+        Tally(0, 0, 0.25f, 0, 0);
+        Game.Load("Level3Results");
+        Run("wait 0.1");
+        Assert.Equal("0.250s", Find<ResultsScript>("Results").closestVictory.text);
+        Assert.Equal("400 x 4", Find<ResultsScript>("Results").multiplierText.text);
     }
 
     [Fact]
