@@ -313,6 +313,7 @@ public class MainMenuScript : MonoBehaviour
                             CameraAnim("goInstructions");
                             Invoke("ActivateInstructions", 0.3f);
                             mainMenuActive = false;
+                            SoundClick();
                         }
 
                         // Options
