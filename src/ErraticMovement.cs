@@ -17,7 +17,7 @@ public class ErraticMovement : MonoBehaviour
         newPos = startPos + new Vector3(Random.Range(-distance, distance), Random.Range(-distance, distance), 0);
     }
 
-    private Vector3 wtf = Vector3.zero;
+    private Vector3 velocity = Vector3.zero;
     /// <summary>
     /// The first target is held for 0.7 s; after that a new one is picked every 0.1 s.
     /// </summary>
@@ -25,7 +25,7 @@ public class ErraticMovement : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        transform.position = Vector3.SmoothDamp(transform.position, newPos, ref wtf, 0.1f);
+        transform.position = Vector3.SmoothDamp(transform.position, newPos, ref velocity, 0.1f);
 
         newPosTimer -= Time.deltaTime;
         

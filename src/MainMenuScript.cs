@@ -62,7 +62,7 @@ public class MainMenuScript : MonoBehaviour
     /// SmoothDamp velocity shared by every horseshoe move; it must persist between frames or the
     /// damping restarts each frame.
     /// </summary>
-    Vector3 wtf = Vector3.zero;
+    Vector3 horseshoeVelocity = Vector3.zero;
 
     public Animator starTrans;
     /// <summary>
@@ -248,15 +248,15 @@ public class MainMenuScript : MonoBehaviour
                         break;
 
                     case 0:
-                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, horseshoeStartPos, ref wtf, 0.04f);
+                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, horseshoeStartPos, ref horseshoeVelocity, 0.04f);
                         break;
 
                     case 1:
-                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, horseshoeStartPos - new Vector3(0, 1.05f, 0), ref wtf, 0.04f);
+                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, horseshoeStartPos - new Vector3(0, 1.05f, 0), ref horseshoeVelocity, 0.04f);
                         break;
 
                     case 2:
-                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, horseshoeStartPos - new Vector3(0, 2.1f, 0), ref wtf, 0.04f);
+                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, horseshoeStartPos - new Vector3(0, 2.1f, 0), ref horseshoeVelocity, 0.04f);
                         break;
 
                 }
@@ -271,15 +271,15 @@ public class MainMenuScript : MonoBehaviour
                         break;
 
                     case 0:
-                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, horseshoeStartPos + new Vector3(5.02f, 0, 0), ref wtf, 0.04f);
+                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, horseshoeStartPos + new Vector3(5.02f, 0, 0), ref horseshoeVelocity, 0.04f);
                         break;
 
                     case 1:
-                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, horseshoeStartPos + new Vector3(5.02f, -1.05f, 0), ref wtf, 0.04f);
+                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, horseshoeStartPos + new Vector3(5.02f, -1.05f, 0), ref horseshoeVelocity, 0.04f);
                         break;
 
                     case 2:
-                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, horseshoeStartPos + new Vector3(5.02f, -2.1f, 0), ref wtf, 0.04f);
+                        horseshoes.transform.position = Vector3.SmoothDamp(horseshoes.transform.position, horseshoeStartPos + new Vector3(5.02f, -2.1f, 0), ref horseshoeVelocity, 0.04f);
                        break;
 
                 }
