@@ -46,9 +46,9 @@ public class CharacterScript : MonoBehaviour {
     private bool friendDead;
     private bool safe;
     /// <summary>
-    /// Retry cap for picking a character number not already on screen.
+    /// Retries so far at picking a character number not already on screen; capped at 40.
     /// </summary>
-    private int try20;
+    private int tries;
     private float pinkieLeaveTimer = 2f;
     public bool dodge;
     private bool dieOnce;
@@ -260,10 +260,10 @@ public class CharacterScript : MonoBehaviour {
         characterNumber = Random.Range(11, DifficultyAdjustments.enemiesMaxNumber);
         // After 40 failed retries a duplicate number is taken; usedNumbers may then hold the same
         // value twice, and the Remove in DestroySelf drops only one of them.
-        while (ScrollController.usedNumbers.Contains(characterNumber) && try20 < 40)
+        while (ScrollController.usedNumbers.Contains(characterNumber) && tries < 40)
         {
             characterNumber = Random.Range(11, DifficultyAdjustments.enemiesMaxNumber);
-            try20++;
+            tries++;
         }
         ScrollController.usedNumbers.Add(characterNumber);
 
@@ -449,10 +449,10 @@ public class CharacterScript : MonoBehaviour {
     {
         // With friendsMaxNumber 9 this picks 1 to 8; 1 keeps the base layer.
         characterNumber = Random.Range(1, DifficultyAdjustments.friendsMaxNumber);
-        while (ScrollController.usedNumbers.Contains(characterNumber) && try20 <40)
+        while (ScrollController.usedNumbers.Contains(characterNumber) && tries <40)
         {
             characterNumber = Random.Range(1, DifficultyAdjustments.friendsMaxNumber);
-            try20++;
+            tries++;
         }
         ScrollController.usedNumbers.Add(characterNumber);
 

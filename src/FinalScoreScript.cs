@@ -91,7 +91,7 @@ public class FinalScoreScript : MonoBehaviour
     }
 
 
-    void DumbEventListener(string argh)
+    void DumbEventListener(string playerName)
     {
 
 
@@ -103,9 +103,9 @@ public class FinalScoreScript : MonoBehaviour
 
         inputField.gameObject.SetActive(false);
 
-        hs.UpdateHighScores(argh, finalScore, true);
+        hs.UpdateHighScores(playerName, finalScore, true);
 
-        if(HasConsecutiveChars(argh, 3) == true)
+        if(HasConsecutiveChars(playerName, 3) == true)
         {
             GameObject.Find("TitleMusic").GetComponent<AudioSource>().clip = aaa;
             GameObject.Find("TitleMusic").GetComponent<AudioSource>().Play();

@@ -184,10 +184,10 @@ public class ScrollController : MonoBehaviour
     }
 
     /// <summary>
-    /// deathod picks the game-over effect: 0 record scratch, 1 splat, 2 zap, 3 pests. Ignored after
-    /// a win or an earlier game over.
+    /// deathType picks the game-over effect: 0 record scratch, 1 splat, 2 zap, 3 pests. Ignored
+    /// after a win or an earlier game over.
     /// </summary>
-    public void ItsOver(float curtainsTimer, int deathod)
+    public void ItsOver(float curtainsTimer, int deathType)
     {
         if (!canOnlyGameOverOnce && !canOnlyWinOnce)
         {
@@ -202,24 +202,24 @@ public class ScrollController : MonoBehaviour
             }
             Invoke("Curtains", curtainsTimer);
             GameObject.Find("ShootController").GetComponent<ShootController>().canShoot = false;
-            if (deathod == 0)
+            if (deathType == 0)
             {
                 recordScratch.Play();
                 dixiePlayer.Stop();
                 Invoke("PlayGameOverDixie", 0.9f);
                 owl.SetBool("awake", false);
             }
-            else if(deathod == 1)
+            else if(deathType == 1)
             {
                 Invoke("Splatted", 0.5f);
                 owl.SetBool("awake", false);
             }
-            else if(deathod == 2)
+            else if(deathType == 2)
             {
                 owl.SetBool("awake", false);
                 Invoke("Zapped", 0.5f);
             }
-            else if(deathod == 3)
+            else if(deathType == 3)
             {
                 dixiePlayer.Stop();
                 GameObject.Find("Main Camera").GetComponent<CameraScript>().Parasprited();

@@ -7,7 +7,7 @@ public class StartMenuScript : MonoBehaviour
     /// <summary>
     /// These fields are not read in the code here.
     /// </summary>
-    bool transititoning = false;
+    bool transitioning = false;
 
     float transTimer = 1.67f;
 
