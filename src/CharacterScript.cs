@@ -115,7 +115,7 @@ public class CharacterScript : MonoBehaviour {
                     dieOnce = true;
                     friendDead = true;
                     gameOver = true;
-                    GameObject e = (GameObject)Instantiate(expl, new Vector3(transform.position.x - 0.06f, transform.position.y - 1.3f, 0), Quaternion.identity);
+                    GameObject e = Instantiate(expl, new Vector3(transform.position.x - 0.06f, transform.position.y - 1.3f, 0), Quaternion.identity);
                     e.GetComponent<SpriteRenderer>().color = Color.red;
                     a.SetBool("paying", false);
                     a.SetBool("leaving", false);
@@ -249,7 +249,7 @@ public class CharacterScript : MonoBehaviour {
     void PinkiePay()
     {
         a.SetTrigger("pinkieDonePaying");
-        GameObject b = (GameObject)Instantiate(moneyBag, moneyBagOrigin.position, Quaternion.identity);
+        GameObject b = Instantiate(moneyBag, moneyBagOrigin.position, Quaternion.identity);
         b.GetComponent<MoneyBagScript>().doorNumber = homeDoor.doorNumber;
         Invoke("Leave", 0.2f);
     }
@@ -358,7 +358,7 @@ public class CharacterScript : MonoBehaviour {
 
     void TrixieStartCasting()
     {
-        trixieHornStore = (GameObject)Instantiate(trixieHorn, transform.position, Quaternion.identity);
+        trixieHornStore = Instantiate(trixieHorn, transform.position, Quaternion.identity);
         trixMagic.SetActive(true);
         // The zap fires 1.5 s after casting starts, which is the window for breaking the barrier
         // and landing the hit.
@@ -498,7 +498,7 @@ public class CharacterScript : MonoBehaviour {
     {
         if (!gameOver)
         {
-            GameObject GO = (GameObject)Instantiate(moneyBag, moneyBagOrigin.position, Quaternion.identity);
+            GameObject GO = Instantiate(moneyBag, moneyBagOrigin.position, Quaternion.identity);
             GO.GetComponent<MoneyBagScript>().doorNumber = homeDoor.doorNumber;
             if (derpy)
             {
