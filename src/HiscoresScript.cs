@@ -88,11 +88,9 @@ public class HiscoresScript : MonoBehaviour
                 hsScores[i] = newScore;
                 hsNames[i] = newName;
 
-                // j - 1 is the number of entries below slot i; for i = 2 slots 3 to 5 take the old
-                // 2 to 4.
-                int j = 6 - i;
-
-                for (int k = 1; k < j; k++)
+                // Each entry below slot i takes the old one above it; for i = 2 slots 3 to 5 take
+                // the old 2 to 4.
+                for (int k = 1; k < 6 - i; k++)
                 {
                     hsScores[i + k] = hardScores[i + k - 1];
                     hsNames[i + k] = hardNames[i + k - 1];

@@ -96,9 +96,7 @@ public class ResultsScript : MonoBehaviour
         closestVictoryScore.text = closestVictoryPoints.ToString();
         float tempTime = ScoreController.time;
 
-        TimeSpan t = TimeSpan.FromSeconds(tempTime);
-        
-        timeTaken.text = t.ToString(@"mm\:ss");
+        timeTaken.text = TimeSpan.FromSeconds(tempTime).ToString(@"mm\:ss");
         
         // Faster levels multiply the bonus more: under 90s gives x4, and 240s or more gives x0, so
         // no bonus.
