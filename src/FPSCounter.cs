@@ -3,12 +3,9 @@ using UnityEngine;
 public class FPSCounter : MonoBehaviour
 {
     public float updateInterval = 0.5f;
-    private float accum;
-    // FPS accumulated over the interval
-    private int frames;
-    // Frames drawn over the interval
-    private float timeleft;
-    // Left time for current interval
+    private float accum; // FPS accumulated over the interval
+    private int frames; // Frames drawn over the interval
+    private float timeleft; // Left time for current interval
     private float fps;
 
     private GUIStyle textStyle = new GUIStyle();

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Pie thrown at the player; after a short delay it raycasts straight down to decide what it hit,
+/// Pie thrown by the player; after a short delay it raycasts straight down to decide what it hit,
 /// then splats or flies past.
 /// </summary>
 public class PieScript : MonoBehaviour
